@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class CourseBallStart : MonoBehaviour {
+	private static CourseBallStart _I;
+	
+	public static CourseBallStart I { get {
+		
+		if(_I == null){
+			_I = FindObjectOfType<CourseBallStart>();	
+		}
+			
+		return _I;
+	} }
+	
+	public GameObject ball;
+	public GameObject camControl;
+	
+	public void StartGame () {
+		ball = (GameObject)Instantiate(ball, transform.position, transform.rotation);
+		camControl = (GameObject)Instantiate(camControl, transform.position, transform.rotation);
+			
+	}
+}

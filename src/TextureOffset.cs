@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TextureOffset : MonoBehaviour {
+
+	public Renderer rend;
+	public float scrollSpeed = 0.5f;
+	
+	void Start() {
+		rend = GetComponent<Renderer>();
+	}
+	
+	void Update() {
+		float offset = Time.time * scrollSpeed;
+		rend.material.SetTextureOffset("_MainTex", new Vector2(0, offset));
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no data or behaviour of its own.
+/// </summary>
+public class TransparentObject : MonoBehaviour {
+
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class UpDownTrack : MonoBehaviour
+{
+    public float speed = 2f;
+
+    void Start()
+    {
+        var targetPos = transform.position;
+        float oParamOneValue = transform.position.y - 1f;
+        float oParamTwoValue = transform.position.y + 1f;
+        // Starts 1 below its placement so it bobs over 2 units, taking speed seconds each way.
+        targetPos.y = oParamOneValue;
+        transform.position = targetPos;
+
+        transform.DOMoveY(oParamTwoValue, speed).SetLoops(-1, LoopType.Yoyo);
+        
+    }
+}

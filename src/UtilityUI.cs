@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UtilityUI : MonoBehaviour
+{
+	private Utility util;
+
+	private void Start()
+	{
+		// Start caches the singleton, so these handlers assume Utility.instance already exists
+		// when this object starts.
+		this.util = Utility.instance;
+	}
+
+	public void LoadLevel(string s)
+	{
+		base.gameObject.SetActive(false);
+		this.util.LoadLevel(s);
+	}
+
+	public void LoadCurrentLevel()
+	{
+		base.gameObject.SetActive(false);
+		this.util.LoadLevel(Application.loadedLevelName);
+	}
+
+	public void LoadMainMenu()
+	{
+		// Screen.sleepTimeout -2 is SleepTimeout.SystemSetting, handing screen dimming back to the
+		// device's own setting before leaving the level.
+		Screen.sleepTimeout = -2;
+		base.gameObject.SetActive(false);
+		this.util.LoadLevel("MainMenu");
+	}
+
+	public void LoadStore()
+	{
+		Screen.sleepTimeout = -2;
+		base.gameObject.SetActive(false);
+		// The flag is set before loading so the main menu scene can read it and open the store on
+		// arrival.
+		this.util.loadStore = true;
+		this.util.LoadLevel("MainMenu");
+	}
+
+	public void MenuEnable(GameObject g)
+	{
+		g.SetActive(true);
+	}
+
+	public void MenuDisable(GameObject g)
+	{
+		g.SetActive(false);
+	}
+
+	public void LinkMoreGames()
+	{
+		this.util.LogEvent("Button", "MoreGamesClick", string.Empty);
+		Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
+	}
+
+	public void LinkMusicCredit()
+	{
+		Application.OpenURL("http://incompetech.com");
+	}
+
+	public void Quit()
+	{
+		Application.Quit();
+	}
+
+	public void PS_Leaderboards()
+	{
+		PlayServices.I.ShowLeaderboards(true);
+	}
+
+	public void PS_Achievements()
+	{
+		PlayServices.I.ShowAchievements(true);
+	}
+}
