@@ -2,6 +2,10 @@ using UnityEngine;
 
 public class BallSkinChanger : MonoBehaviour {
 
+	void Start(){
+		SetBallSkin();
+	}
+
 	public void SetBallSkin(){
 		if(Utility.instance != null && Utility.instance.selectedObject != null){
 			GameObject ball = GameObject.FindGameObjectWithTag("ball");

@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 	{
 		string shotKey = gameMode == 0 ? MiniGolfConstants.SHOTS_NORMAL_KEY : MiniGolfConstants.SHOTS_CHALLENGE_KEY;
 
-		int currentShots = PlayerPrefs.GetInt(shotKey,0);
+		int currentShots = PlayerPrefs.GetInt(shotKey+Application.loadedLevel,0);
 		
 		// The par for this level is rewritten every time a shot count is recorded.
 		PlayerPrefs.SetInt(MiniGolfConstants.LEVEL_PARS_KEY+Application.loadedLevel, maxShots);

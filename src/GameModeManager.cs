@@ -25,6 +25,14 @@ public class GameModeManager : MonoBehaviour
         Camera.main.gameObject.GetComponent<SmoothFollow>().SetTarget(SmoothFollow.CameraState.Locked, 20, 3f);
     }
 
+    /// <summary>
+    /// Saves the mode chosen on the detail panel; level selection, level play and records read it.
+    /// </summary>
+    public void SetGameMode(int mode)
+    {
+        PlayerPrefs.SetInt("GAME_MODE", mode);
+    }
+
     private void showFirstMenuDetail()
     {
 

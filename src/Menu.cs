@@ -106,7 +106,10 @@ public abstract class Menu : MonoBehaviour
 	}
 
 	public void DrawFreeGame(Rect r) {
-		
+		GUI.DrawTexture(r, gameIcon);
+		if(GUI.Button(r, string.Empty)) {
+			Application.OpenURL(gameLink);
+		}
 	}
 
 	public void MoreGamesButton(Rect r) {

@@ -67,6 +67,10 @@ public class MenuLevelSelection : Menu
 
         iL = 0;
         Debug.Log("parant: " + gameObject.name);
+
+        // Added at run time by the Play button, so the scene's title text is looked up here.
+        if (levelsTxt == null)
+            levelsTxt = GameObject.Find("LevelsTxt").GetComponent<Text>();
     }
 
     public void updateStarsBasedOnGameMode()

@@ -88,6 +88,7 @@ public class PlayServices : MonoBehaviour {
 	}
 
 	public void ShowLeaderboard (int level) {
+		Social.ShowLeaderboardUI ();
 	}
 
 	/// <summary>

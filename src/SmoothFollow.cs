@@ -82,6 +82,15 @@ public class SmoothFollow : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Camera targets by name: Locked is the main menu's target 0, Positioning the game mode view.
+	/// </summary>
+	public enum CameraState { Locked = 0, Positioning = 2 }
+
+	public void SetTarget (CameraState s, float d, float h) {
+		SetTarget ((int)s, d, h);
+	}
+
 	public void SetTarget (Transform t, float d, float h) {
 		target = t;
 		distance = d;

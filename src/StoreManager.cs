@@ -12,7 +12,7 @@ public class StoreManager : MonoBehaviour
 		}
 	}
 
-	int pendingUnlockIndex = -1;
+	public int pendingUnlockIndex = -1;
 
 	void Awake(){
 		_instance = this;

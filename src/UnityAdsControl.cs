@@ -64,6 +64,8 @@ public class UnityAdsControl : MonoBehaviour
     }
 
     public void ShowVideoAdDialog(string s) {
+        // A double-credits offer that was declined is not paid by a later video.
+        if (pendingAction.Equals("double_credits")) pendingAction = "none";
         textbox.text = s;
         // The dialog opens only if an ad is ready; otherwise hasMadeChoice is set at once so the
         // flow does not wait.
@@ -140,6 +142,8 @@ public class UnityAdsControl : MonoBehaviour
 
 	public void ShowDCVideoAdDialog (string message)
 	{
+		ShowVideoAdDialog(message);
+		pendingAction = "double_credits";
 	}
 
     public void showDoubleRewardVideo() {
@@ -160,14 +164,24 @@ public class UnityAdsControl : MonoBehaviour
         switch (result)
         {
             case ShowResult.Finished:
-                // Priority: a daily-bonus tag first, then the store, then the game manager; only
-                // one of them is rewarded.
+                // Priority: a daily-bonus tag first, then double credits, a waiting ball unlock, a
+                // waiting power-up, the store, then the game manager; only one of them is rewarded.
                 if (pendingAction.Equals("double_reward_video")) {
                     pendingAction = "none";
 
                     if (DailyBonusManager.Instance) {
                         DailyBonusManager.Instance.onDoubleBonusVideoComplete();
                     }
+                } else if (pendingAction.Equals("double_credits")) {
+                    pendingAction = "none";
+                    // Pays the credits of that clear once more: 5 a star of the stars just saved.
+                    string starKey = PlayerPrefs.GetInt("GAME_MODE", 0) == 0 ? "LevelStars" : "LevelStars2_";
+                    PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) + PlayerPrefs.GetInt(starKey + Application.loadedLevel, 0) * 5);
+                } else if (StoreManager.Instance != null && StoreManager.Instance.pendingUnlockIndex > 0) {
+                    StoreManager.Instance.OnSuccessVideoPlayback();
+                    StoreManager.Instance.pendingUnlockIndex = -1;
+                } else if (UIUpgrades.I != null && UIUpgrades.I.unlocking) {
+                    UIUpgrades.I.OnSuccessVideoPlayback();
                 } else if (UIStore.I != null) {
                     UIStore.I.OnSuccessVideoPlayback();
                 } else if (GameManager.I != null) {
