@@ -12,7 +12,7 @@ public static class Player
     static bool registered;
 
     /// <summary>The build list: 0 MainMenu, 1-50 Level1..Level50, 51 LevelEditorMenu, 52 LevelEditor.</summary>
-    static void Register()
+    public static void Register()
     {
         if (registered) return;
         registered = true;
@@ -57,7 +57,7 @@ public static class Player
         {
             case "screen": Console.Write(Screen()); break;
             case "click":
-                if (!GUI.Click(rest)) Console.WriteLine("no button " + rest);
+                if (!GUI.Click(rest.Replace("\\n", "\n"))) Console.WriteLine("no button " + rest);
                 break;
             case "press":
                 Button b = Find<Button>(rest);
@@ -104,6 +104,7 @@ public static class Player
             if (c is Text t && t.enabled) sb.Append($"  text {t.name}: \"{t.text.Replace("\n", "\\n")}\"\n");
             else if (c is Button b) sb.Append("  button " + b.name + (b.IsInteractable() ? "" : " (not interactable)") + "\n");
             else if (c is Slider sl) sb.Append($"  slider {sl.name} = {sl.value.ToString(CultureInfo.InvariantCulture)}\n");
+            else if (c is Image im && im.sprite != null) sb.Append($"  image {im.name}: {im.sprite.name}\n");
         }
         return sb.ToString();
     }

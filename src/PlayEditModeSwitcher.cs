@@ -22,6 +22,10 @@ public class PlayEditModeSwitcher : MonoBehaviour
 	public GameObject pnlEdit;
 	public GameObject editCamera;
 	public Text levelName;
+	/// <summary>
+	/// The power slider of the test play; its value is the ball's hit power.
+	/// </summary>
+	public Slider power;
 
 	GameObject ball;
 	GameObject cam;
@@ -51,8 +55,17 @@ public class PlayEditModeSwitcher : MonoBehaviour
 			Transform start = CourseBallStart.I.transform;
 			ball = (GameObject)Instantiate(CourseBallStart.I.ball, start.position, start.rotation);
 			cam = (GameObject)Instantiate(CourseBallStart.I.camControl, start.position, start.rotation);
+			SetHitPower(power.value);
 			transform.Find("Play_Shoot").GetComponent<Shoot>().Setup();
 			FindObjectOfType<ShotControl>().ResetShots();
+		}
+	}
+
+	public void SetHitPower(float p)
+	{
+		if (ball != null)
+		{
+			ball.SendMessage("SetHitPower", p);
 		}
 	}
 }

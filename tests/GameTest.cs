@@ -43,6 +43,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        File.WriteAllLines("/tmp/testout-" + GetType().Name + ".txt", Engine.output);
         Engine.Reset();
         Directory.Delete(dataPath, true);
     }
