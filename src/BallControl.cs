@@ -36,7 +36,8 @@ public class BallControl : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (!moving)
+		// A resting ball falls too when the track under it drops away.
+		if (holed || (!moving && transform.position.y >= fallHeight))
 			return;
 
 		if (transform.position.y < fallHeight)

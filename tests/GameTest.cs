@@ -43,7 +43,6 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
-        File.WriteAllLines("/tmp/testout-" + GetType().Name + ".txt", Engine.output);
         Engine.Reset();
         Directory.Delete(dataPath, true);
     }
