@@ -226,6 +226,11 @@ public class MenuTests : GameTest
         Assert.True(PlayServices.I.loggedIn);
         Run("click Achievements");
         Assert.True(Printed("Social: achievements"));
+
+        PlayLevel("01");
+        Run("press Skip", "slide Power 18", "press Shoot", "wait 1.5");
+        Assert.True(Printed("Social: score 1 on LEADERBOARD_LEVEL_1_ID"));
+        Assert.True(Printed("Social: achievement ACHIEVEMENT_FIRST_LEVEL_ID 100%"));
     }
 
     [Fact]
@@ -296,7 +301,10 @@ public class MenuTests : GameTest
         Run("press BuyBall", "press SelectBall");
         Assert.Equal(50, PlayerPrefs.GetInt("Money"));
         Assert.Equal(1, PlayerPrefs.GetInt("SelectedObject"));
-        Assert.Equal("BallRed", Utility.instance.selectedObject.GetComponent<MeshFilter>().sharedMesh.name);
+        Run("press Back", "wait 0.1");
+        PlayLevel("01");
+        Run("press Skip");
+        Assert.Equal("BallRed", GameObject.Find("ball(Clone)").GetComponent<MeshFilter>().sharedMesh.name);
     }
 
     [Fact]
