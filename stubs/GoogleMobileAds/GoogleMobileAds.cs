@@ -17,10 +17,7 @@ namespace GoogleMobileAds.Common
 
 namespace GoogleMobileAds.Api
 {
-    public class CustomNativeTemplateAd
-    {
-        public string GetCustomTemplateId() => "";
-    }
+    public class CustomNativeTemplateAd { }
 
     public class AdRequest
     {

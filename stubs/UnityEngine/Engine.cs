@@ -220,7 +220,7 @@ namespace UnityEngine
             if (st is RectTransform sr && t is RectTransform tr)
             {
                 tr.anchorMin = sr.anchorMin; tr.anchorMax = sr.anchorMax; tr.anchoredPosition = sr.anchoredPosition;
-                tr.offsetMin = sr.offsetMin; tr.offsetMax = sr.offsetMax; tr.sizeDelta = sr.sizeDelta; tr.pivot = sr.pivot;
+                tr.offsetMin = sr.offsetMin; tr.offsetMax = sr.offsetMax;
             }
             foreach (Component c in src.components.Skip(1))
             {
@@ -424,8 +424,6 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour owner, string method, float delay) => invokes.Add((owner, method, Time.time + delay));
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {

@@ -14,13 +14,10 @@ namespace UnityEngine
         UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
         public int fingerId;
         public Vector2 position;
-        public TouchPhase phase;
         public int tapCount;
     }
 
@@ -68,8 +65,5 @@ namespace UnityEngine
         }
 
         public static Touch[] touches => touchList.Select(t => t.touch).ToArray();
-        public static int touchCount => touchList.Count;
-        public static Touch GetTouch(int i) => touchList[i].touch;
-        public static bool GetMouseButton(int b) => false;
     }
 }

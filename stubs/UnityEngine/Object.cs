@@ -97,12 +97,6 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>()
-        {
-            foreach (GameObject g in transform.Hierarchy())
-                if (g.activeInHierarchy && g.GetComponent<T>() is T c && c != null) return c;
-            return default;
-        }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t) => Engine.AddComponent(this, t);
 
@@ -139,7 +133,6 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type t) => go.GetComponent(t);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public void SendMessage(string method) => go.SendMessage(method);
         public void SendMessage(string method, object value) => go.SendMessage(method, value);
         public bool CompareTag(string t) => go.tag == t;
@@ -159,7 +152,6 @@ namespace UnityEngine
                     Engine.CallMessage(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled => enabledValue && go != null && go.activeInHierarchy;
     }
 
     public class Coroutine : YieldInstruction
@@ -175,12 +167,10 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string method) =>
             StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), method).Invoke(this, null));
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string method, float time) => Engine.Invoke(this, method, time);
         public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -251,13 +241,11 @@ namespace UnityEngine
         {
             if ((target - position).sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(target - position, Vector3.up);
         }
-        public void Translate(Vector3 v) => position += v;
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin, anchorMax = Vector2.one, anchoredPosition, offsetMin, offsetMax, sizeDelta, pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin, anchorMax = Vector2.one, anchoredPosition, offsetMin, offsetMax;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class PhysicMaterial : Object
     {
-        public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f;
+        public float bounciness;
         public PhysicMaterial() { }
         public PhysicMaterial(string name) { this.name = name; }
     }
@@ -95,8 +95,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public Vector3 velocity;
+        public float mass = 1f, drag;
         public bool useGravity = true, isKinematic;
         internal Vector3 force;
 
@@ -245,12 +245,6 @@ namespace UnityEngine
                 if (InMask(c, layerMask) && c.Raycast(origin, d, out float t) && t <= maxDistance)
                     hits.Add(new RaycastHit { collider = c, distance = t, point = origin + d * t });
             return hits.ToArray();
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
-        {
-            hit = RaycastAll(origin, direction, maxDistance).OrderBy(h => h.distance).FirstOrDefault();
-            return hit.collider != null;
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) =>

@@ -32,14 +32,13 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Shader shader;
-        public Texture mainTexture;
         Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
         Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
-            name = source.name; color = source.color; shader = source.shader; mainTexture = source.mainTexture;
+            name = source.name; color = source.color; shader = source.shader;
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
         public void SetTextureOffset(string prop, Vector2 offset) => offsets[prop] = offset;
@@ -95,7 +94,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         /// <summary>The first active, enabled camera tagged MainCamera.</summary>
         public static Camera main =>
             Engine.FindAll(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
@@ -104,10 +102,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1f;
-        public AudioClip clip;
-        public bool loop, isPlaying;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public bool loop;
         public void PlayOneShot(AudioClip c) { }
     }
 

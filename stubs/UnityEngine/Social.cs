@@ -11,8 +11,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
-        string userName { get; }
         void Authenticate(Action<bool> callback);
     }
 }
@@ -28,11 +26,9 @@ namespace UnityEngine
     {
         class LocalUser : ILocalUser
         {
-            public bool authenticated { get; set; }
             public string userName => "LocalPlayer";
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
                 Engine.Print("Social: signed in as " + userName);
                 callback?.Invoke(true);
             }

@@ -80,7 +80,7 @@ namespace UnityEngine.UI
 
     public class Graphic : Behaviour { public Color color = Color.white; }
     public class Text : Graphic { public string text = ""; public int fontSize = 14; }
-    public class Image : Graphic { public Sprite sprite; public float fillAmount = 1f; }
+    public class Image : Graphic { public Sprite sprite; }
 
     public class Selectable : Behaviour
     {
