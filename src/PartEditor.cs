@@ -41,26 +41,18 @@ public class PartEditor : MonoBehaviour
 		courseName = lines[0];
 		PlayEditModeSwitcher.I.levelName.text = courseName;
 
-		try {
-			for (int i = 1; i < lines.Count; i++)
+		for (int i = 1; i < lines.Count; i++)
+		{
+			string[] x = lines[i].Split(',');
+			float[] v = new float[9];
+			for (int j = 0; j < 9; j++)
 			{
-				string[] x = lines[i].Split(',');
-				float[] v = new float[9];
-				for (int j = 0; j < 9; j++)
-				{
-					v[j] = float.Parse(x[j + 1], CultureInfo.InvariantCulture);
-				}
-				AddPart(int.Parse(x[0]), new Vector3(v[0], v[1], v[2]), Quaternion.Euler(v[3], v[4], v[5]), new Vector3(v[6], v[7], v[8]));
+				v[j] = float.Parse(x[j + 1], CultureInfo.InvariantCulture);
 			}
-		} catch(System.Exception e){
-			// As the course list's preview does: the parts read so far stay.
-			print("Error loading Level: " + e.Message);
+			AddPart(int.Parse(x[0]), new Vector3(v[0], v[1], v[2]), Quaternion.Euler(v[3], v[4], v[5]), new Vector3(v[6], v[7], v[8]));
 		}
 
-		if (parts.Count > 0)
-		{
-			Select(0);
-		}
+		Select(0);
 	}
 
 	/// <summary>
