@@ -25,6 +25,17 @@ public class ScriptTests : GameTest
 
     static void Wait(float seconds) => Player.Frames(Mathf.RoundToInt(seconds * 60));
     static GameObject Obj(string name, float x = 0, float y = 0, float z = 0) => Build.Obj(name, null, x, y, z);
+
+    /// <summary>A ball rolling along +z without gravity.</summary>
+    static GameObject Roller(float y, float z, float radius, float speed)
+    {
+        GameObject ball = Obj("ball", 0, y, z);
+        ball.AddComponent<SphereCollider>().radius = radius;
+        Rigidbody rb = ball.AddComponent<Rigidbody>();
+        rb.useGravity = false;
+        rb.velocity = new Vector3(0, 0, speed);
+        return ball;
+    }
     static void Near(float expected, float actual, float tolerance = 0.05f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.05f) => Assert.InRange(Vector3.Distance(expected, actual), 0, tolerance);
 
@@ -50,11 +61,7 @@ public class ScriptTests : GameTest
         FallingTrack fall = trigger.AddComponent<FallingTrack>();
         fall.parentGO = piece;
         fall._fallDelay = 0.5f;
-        GameObject ball = Obj("ball", 0, 0.5f, -3);
-        ball.AddComponent<SphereCollider>().radius = 0.1f;
-        Rigidbody rb = ball.AddComponent<Rigidbody>();
-        rb.useGravity = false;
-        rb.velocity = new Vector3(0, 0, 10);
+        GameObject ball = Roller(0.5f, -3, 0.1f, 10);
         Wait(0.4f);
         Near(0, piece.transform.position.y);
         Wait(1.3f);
@@ -324,11 +331,7 @@ public class ScriptTests : GameTest
         Build.Box(zone, Vector3.one, Vector3.zero, true);
         EventCollisionTrigger trigger = zone.AddComponent<EventCollisionTrigger>();
         trigger.myEvent.AddPersistentListener(target, "SetActive", false);
-        GameObject ball = Obj("ball", 0, 0, -2);
-        ball.AddComponent<SphereCollider>().radius = 0.2f;
-        Rigidbody rb = ball.AddComponent<Rigidbody>();
-        rb.useGravity = false;
-        rb.velocity = new Vector3(0, 0, 5);
+        Roller(0, -2, 0.2f, 5);
         Wait(0.5f);
         Assert.False(target.activeSelf);
 
