@@ -157,7 +157,9 @@ public static class LevelScene
     public static void Scene(int level)
     {
         int side = level % 2 == 0 ? 1 : -1;
-        Build.Obj("Directional Light", null, 0, 10, 0).AddComponent<Light>();
+        GameObject sun = Build.Obj("Directional Light", null, 0, 10, 0);
+        sun.AddComponent<Light>();
+        sun.AddComponent<QualityManager>();
 
         // The preview path: CourseStart first, the nodes linked nearest first.
         Build.Obj("CourseStart", null, 0, 2, -3).AddComponent<CourseStart>();
@@ -238,6 +240,7 @@ public static class LevelScene
         GameObject fire = Build.Obj("Campfire", null, 3 * side, 0.5f, 6);
         fire.AddComponent<Light>().color = new Color(1, 0.6f, 0.2f);
         fire.AddComponent<CampfireLightBounce>();
+        fire.AddComponent<QualityManager>();
 
         GameObject water = Build.Mesh("Water", null, "Water", Color.blue, -3 * side, -1, 0);
         Renderer wr = water.GetComponent<Renderer>();
@@ -251,8 +254,9 @@ public static class LevelScene
         arch.AddComponent<TransparentObject>();
         GameObject sign = Build.Mesh("Sign", null, "Sign", Color.white, 0, 1.6f, -4);
         Build.Box(sign, new Vector3(1, 0.6f, 0.2f), Vector3.zero);
-        GameObject rock = Build.Mesh("Rock", null, "Rock", Grey, 2.5f * side, 0.3f, 7);
-        Build.Box(rock, new Vector3(0.8f, 0.6f, 0.8f), Vector3.zero);
+        // The rock's pivot is at its tee-side edge, so its own ray meets it once the ball is past z 4.6.
+        GameObject rock = Build.Mesh("Rock", null, "Rock", Grey, 2.5f * side, 0.3f, 4);
+        Build.Box(rock, new Vector3(0.8f, 0.6f, 0.8f), new Vector3(0, 0, 0.5f));
         rock.AddComponent<MeshTransparentScript>();
         GameObject dino = Build.Obj("Dino", null, -2.5f * side, 0.5f, 5);
         dino.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Legacy Shaders/Diffuse")) { name = "Dino" };

@@ -246,11 +246,15 @@ public class LevelTests : GameTest
         Assert.True(Obj("LevelTitle").GetComponent<CanvasGroup>().alpha < 1);
         Assert.Equal("transparentMaterial", Obj("Arch").GetComponent<Renderer>().material.name.Replace("(Clone)", ""));
         Assert.Equal(0.2f, Obj("Sign").GetComponent<Renderer>().materials[0].color.a, 3);
+        Renderer rock = Obj("Rock").GetComponent<Renderer>();
+        Assert.Equal("Legacy Shaders/Diffuse", rock.material.shader.name);
+        Assert.NotEqual(LightShadows.None, fire.shadows);
 
         // The speed-up pad on the fairway carries a shot of 6 (about 5 units) well past z 4.
         Run("slide Power 6", "press Shoot", "wait 4");
         Assert.True(Printed("Hit with: ball(Clone)"));
         Assert.True(BallAt.z > 5);
+        Assert.Equal("Legacy Shaders/Transparent/Diffuse", rock.material.shader.name);
     }
 
     class Near : System.Collections.Generic.IEqualityComparer<Vector3>

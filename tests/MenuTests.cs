@@ -347,6 +347,8 @@ public class MenuTests : GameTest
         Application.targetFrameRate = 60;
         Start();
         Assert.Equal(LightShadows.None, Find<Light>("Directional Light").shadows);
+        Run("click Play", "wait 0.1", "click 01", "wait 1.5");
+        Assert.All(UnityEngine.Object.FindObjectsOfType<Light>(), l => Assert.Equal(LightShadows.None, l.shadows));
     }
 
     [Fact]

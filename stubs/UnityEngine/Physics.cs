@@ -1,8 +1,8 @@
 // Stand-in for Unity's physics (Rigidbody, Collider, SphereCollider, BoxCollider, Physics,
 // RaycastHit, Collision, PhysicMaterial), plain: velocity with drag, gravity unless the body rests
 // on a non-trigger collider below it, forces, trigger and collision enter messages, ray, line and
-// sphere queries. Shapes come from the transform's position and scale; rotation is ignored. No
-// bounce and no friction model.
+// sphere queries (a ray doesn't report a collider it starts inside). Shapes come from the
+// transform's position and scale; rotation is ignored. No bounce and no friction model.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -242,7 +242,7 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             var hits = new List<RaycastHit>();
             foreach (Collider c in Colliders())
-                if (InMask(c, layerMask) && c.Raycast(origin, d, out float t) && t <= maxDistance)
+                if (InMask(c, layerMask) && c.Distance(origin) > 0 && c.Raycast(origin, d, out float t) && t <= maxDistance)
                     hits.Add(new RaycastHit { collider = c, distance = t, point = origin + d * t });
             return hits.ToArray();
         }
