@@ -5,7 +5,8 @@ using System.IO;
 
 /// <summary>
 /// Builds the course being edited, from the lines the course list hands over
-/// (Utility.levelEditorObjects) or as a new course, and changes its selected part.
+/// (Utility.levelEditorObjects) or as a new course, and changes its selected part. A tap on a part
+/// in the editor's view selects it.
 /// </summary>
 public class PartEditor : MonoBehaviour
 {
@@ -50,6 +51,11 @@ public class PartEditor : MonoBehaviour
 				v[j] = float.Parse(x[j + 1], CultureInfo.InvariantCulture);
 			}
 			AddPart(int.Parse(x[0]), new Vector3(v[0], v[1], v[2]), Quaternion.Euler(v[3], v[4], v[5]), new Vector3(v[6], v[7], v[8]));
+			int shown = int.Parse(x[10]);
+			if (shown >= 0)
+			{
+				parts[i - 1].GetComponent<Part>().obstacles[shown].SetActive(true);
+			}
 		}
 
 		Select(0);
@@ -72,7 +78,7 @@ public class PartEditor : MonoBehaviour
 			n++;
 		}
 
-		return new List<string> { "Course " + n, "0,0,0,0,0,0,0,1,1,1", "0,0,0,4,0,0,0,1,1,1", "1,0,0,8,0,0,0,1,1,1" };
+		return new List<string> { "Course " + n, "0,0,0,0,0,0,0,1,1,1,-1", "0,0,0,4,0,0,0,1,1,1,-1", "1,0,0,8,0,0,0,1,1,1,-1" };
 	}
 
 	void AddPart(int prefab, Vector3 p, Quaternion r, Vector3 s)
@@ -81,6 +87,33 @@ public class PartEditor : MonoBehaviour
 		g.transform.localScale = s;
 		parts.Add(g);
 		partPrefabs.Add(prefab);
+	}
+
+	void Update()
+	{
+		GameObject editCamera = PlayEditModeSwitcher.I.editCamera;
+		if (!editCamera.activeInHierarchy)
+		{
+			return;
+		}
+
+		// The part whose collider the touch's ray meets first; a tap on nothing keeps the selection.
+		foreach (Touch touch in Input.touches)
+		{
+			RaycastHit hit;
+			if (Physics.Raycast(editCamera.GetComponent<Camera>().ScreenPointToRay(touch.position), out hit))
+			{
+				Transform t = hit.transform;
+				while (t != null && !parts.Contains(t.gameObject))
+				{
+					t = t.parent;
+				}
+				if (t != null)
+				{
+					Select(parts.IndexOf(t.gameObject));
+				}
+			}
+		}
 	}
 
 	public void Select(int i)
@@ -119,8 +152,9 @@ public class PartEditor : MonoBehaviour
 		{
 			Transform t = parts[i].transform;
 			Vector3 r = t.eulerAngles;
+			int shown = System.Array.FindIndex(parts[i].GetComponent<Part>().obstacles, o => o.activeSelf);
 			lines.Add(string.Join(",", partPrefabs[i], F(t.position.x), F(t.position.y), F(t.position.z),
-				F(r.x), F(r.y), F(r.z), F(t.localScale.x), F(t.localScale.y), F(t.localScale.z)));
+				F(r.x), F(r.y), F(r.z), F(t.localScale.x), F(t.localScale.y), F(t.localScale.z), shown));
 		}
 		Serialization.I.SaveLevel(lines);
 		Utility.instance.levelEditorObjects = lines;

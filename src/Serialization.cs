@@ -4,7 +4,8 @@ using System.IO;
 
 /// <summary>
 /// Reads and writes the editor's courses: one text file a course under persistentDataPath, line 0
-/// the name, then one line a part: prefab,px,py,pz,rx,ry,rz,sx,sy,sz.
+/// the name, then one line a part: prefab,px,py,pz,rx,ry,rz,sx,sy,sz, then the index of the
+/// part's shown obstacle (-1 for none).
 /// </summary>
 public class Serialization : MonoBehaviour
 {

@@ -22,8 +22,8 @@ public class EditorTests : GameTest
     [Fact]
     public void CourseListListsPreviewsPlaysDeletesAndGoesBack()
     {
-        Save("Course A", "0,0,0,0,0,0,0,1,1,1", "1,0,0,4,0,0,0,1,1,1");
-        Save("Long Course Name", "0,0,0,0,0,0,0,1,1,1", "2,0,0,4,0,0,0,1,1,1", "1,0,0,8,0,0,0,1,1,1");
+        Save("Course A", "0,0,0,0,0,0,0,1,1,1,-1", "1,0,0,4,0,0,0,1,1,1,-1");
+        Save("Long Course Name", "0,0,0,0,0,0,0,1,1,1,-1", "2,0,0,4,0,0,0,1,1,1,-1", "1,0,0,8,0,0,0,1,1,1,-1");
         Start();
         Run("click Level Editor", "wait 0.2");
 
@@ -59,7 +59,7 @@ public class EditorTests : GameTest
     [Fact]
     public void CourseThatDoesNotParseLogsThePreviewError()
     {
-        Save("Broken", "0,zero,0,0,0,0,0,1,1,1");
+        Save("Broken", "0,zero,0,0,0,0,0,1,1,1,-1");
         Start();
         Run("click Level Editor", "wait 0.1");
         Assert.True(Printed("Error previewing Level"));
@@ -78,7 +78,12 @@ public class EditorTests : GameTest
         Assert.Equal(new[] { "PartStraight(Clone)", "PartStraight(Clone)", "PartHole(Clone)" },
             new[] { 0f, 4f, 8f }.Select(z => Part(z).name));
 
-        Run("press PartNarrow", "press ObstacleWindmill", "wait 0.1");
+        // A tap on the second part selects it; the first stays as it was.
+        Run("touch 640 360 0.1", "press PartHole");
+        Assert.Equal(new[] { "PartStraight(Clone)", "PartHole(Clone)" }, new[] { 0f, 4f }.Select(z => Part(z).name));
+
+        // Back to the first part; a tap on empty space keeps it selected.
+        Run("touch 640 200 0.1", "press PartNarrow", "touch 100 700 0.1", "press ObstacleWindmill", "wait 0.1");
         GameObject part = Part(0);
         Assert.Equal("PartNarrow(Clone)", part.name);
         Assert.True(part.transform.Find("Windmill").gameObject.activeSelf);
@@ -86,13 +91,15 @@ public class EditorTests : GameTest
         Assert.True(part.transform.Find("Bumper").gameObject.activeSelf);
         Assert.False(part.transform.Find("Windmill").gameObject.activeSelf);
 
-        Run("press Save", "press Back", "wait 0.1");
-        Assert.Equal(new[] { "Course 1", "2,0,0,0,0,0,0,1,1,1", "0,0,0,4,0,0,0,1,1,1", "1,0,0,8,0,0,0,1,1,1" },
+        Run("press ObstacleWindmill", "press Save", "press Back", "wait 0.1");
+        Assert.Equal(new[] { "Course 1", "2,0,0,0,0,0,0,1,1,1,1", "1,0,0,4,0,0,0,1,1,1,-1", "1,0,0,8,0,0,0,1,1,1,-1" },
             File.ReadAllLines(Course("Course 1")));
+        Assert.False(Active("Windmill"));
         Assert.Contains("text CourseName: \"1. Course 1\"", Screen);
 
         Run("press Play", "wait 0.1");
         Assert.Equal("PartNarrow(Clone)", Part(0).name);
+        Assert.True(Part(0).transform.Find("Windmill").gameObject.activeSelf);
         Run("press Back", "press NewCourse", "wait 0.1");
         Assert.Contains("text LevelName: \"Course 2\"", Screen);
     }

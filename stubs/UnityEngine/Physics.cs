@@ -247,6 +247,13 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
+        /// <summary>The nearest collider on the ray.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+        {
+            hit = RaycastAll(ray.origin, ray.direction, maxDistance).OrderBy(h => h.distance).FirstOrDefault();
+            return hit.collider != null;
+        }
+
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) =>
             RaycastAll(start, end - start, Vector3.Distance(start, end), layerMask).Length > 0;
 
