@@ -131,7 +131,7 @@ public static class LevelScene
         Build.Button("Leaderboard", c.transform, mc, "Leaderboard");
         UtilityButton("MainMenu", c.transform, "LoadMainMenu");
         UtilityButton("Store", c.transform, "LoadStore");
-        Build.Button("DoubleCredits", c.transform, playing, "DoubleCompletionCredits");
+        ui.btnDoubleCredits = Build.Button("DoubleCredits", c.transform, playing, "DoubleCompletionCredits").gameObject;
         ui.removeAdsButton = new[] { Build.Button("RemoveAds", c.transform, null, null) };
 
         GameObject o = ui.pnlGameOver = Build.Ui("pnlGameOver", t, active: false);

@@ -99,12 +99,13 @@ public class Loading_Manager : MonoBehaviour { // Handles loading new levels by 
 
             Debug.Log("Trying to show ad.");
             // An ad is shown at most once every two loads, because the counter resets after an ad.
-            // Levels 1 and 2 never show one. When an ad is shown, the loading and button screens
-            // are left on here.
+            // Levels 1 and 2 never show one. When an ad is shown, the loading screen is left on
+            // here for the ad's callbacks to close.
             if (TotalPlays >= AdLevels && Ad.I.IsAdReady() && lvl != 1 && lvl != 2) // If the total plays is greater than the ad levels, the ad is ready, and it isn't level 1 or 2
             {
                 Black_Screen.SetActive(true); // Enable the Black_Screen.
                 TotalPlays = 0; // Reset the total plays.
+                Button_Screen.SetActive(false); // Disable the button screen.
                 Ad.I.ShowInterstitial(); // Show the ad.
             }
             else

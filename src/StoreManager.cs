@@ -37,5 +37,6 @@ public class StoreManager : MonoBehaviour
 	/// </summary>
 	public void OnSuccessVideoPlayback () {
 		Selector.instance.Unlock (pendingUnlockIndex);
+		UIStore.I.RefreshUI ();
 	}
 }

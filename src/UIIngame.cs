@@ -20,6 +20,8 @@ public class UIIngame : MonoBehaviour {
 
     public GameObject btnMoreShots;
 
+    public GameObject btnDoubleCredits;
+
     public Button[] removeAdsButton;
 
     // Use this for initialization

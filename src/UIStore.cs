@@ -69,7 +69,7 @@ public class UIStore : MonoBehaviour
         }
     }
 
-    void RefreshUI()
+    public void RefreshUI()
     {
         selectBall.gameObject.SetActive(!Selector.instance.IsCurrentSelectionLocked());
         selectBallImage.sprite = (Selector.instance.setObject == Selector.instance.currentSelection) ? selected : select;
@@ -89,7 +89,7 @@ public class UIStore : MonoBehaviour
     {
         credits = PlayerPrefs.GetInt("Money",0);
 
-        money.text = string.Format("{0}", credits);
+        RefreshUI();
     }   
 
     public void ChangeSelection(int i)

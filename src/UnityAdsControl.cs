@@ -88,8 +88,9 @@ public class UnityAdsControl : MonoBehaviour
     }
 
     void OnLevelWasLoaded() {
-        // Closes the dialog after every scene load.
+        // Closes the dialog after every scene load, and its offer with it.
         HideVideoAdDIalog();
+        EndOffer();
     }
 
     public void HideVideoAdDIalog()
@@ -137,6 +138,7 @@ public class UnityAdsControl : MonoBehaviour
     public void VideoAdDeclinePlay()
     {
         hasMadeChoice = true;
+        EndOffer();
         UIControl.SetActive(false);
     }
 
@@ -177,9 +179,9 @@ public class UnityAdsControl : MonoBehaviour
                     // Pays the credits of that clear once more: 5 a star of the stars just saved.
                     string starKey = PlayerPrefs.GetInt("GAME_MODE", 0) == 0 ? "LevelStars" : "LevelStars2_";
                     PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) + PlayerPrefs.GetInt(starKey + Application.loadedLevel, 0) * 5);
+                    UIIngame.I.btnDoubleCredits.SetActive(false);
                 } else if (StoreManager.Instance != null && StoreManager.Instance.pendingUnlockIndex > 0) {
                     StoreManager.Instance.OnSuccessVideoPlayback();
-                    StoreManager.Instance.pendingUnlockIndex = -1;
                 } else if (UIUpgrades.I != null && UIUpgrades.I.unlocking) {
                     UIUpgrades.I.OnSuccessVideoPlayback();
                 } else if (UIStore.I != null) {
@@ -194,6 +196,18 @@ public class UnityAdsControl : MonoBehaviour
             case ShowResult.Failed:
                 break;
         }
+        EndOffer();
+    }
+
+    /// <summary>
+    /// The dialog's offer is over, rewarded or not, so a later video pays only the offer of its own
+    /// dialog.
+    /// </summary>
+    void EndOffer()
+    {
+        if (pendingAction.Equals("double_credits")) pendingAction = "none";
+        if (StoreManager.Instance != null) StoreManager.Instance.pendingUnlockIndex = -1;
+        if (UIUpgrades.I != null) UIUpgrades.I.tmpUnlockU = null;
     }
 
     private void HandleSkippableResult(ShowResult result)

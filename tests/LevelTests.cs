@@ -144,11 +144,14 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("level", 9);
         Start();
         Play("10");
+        // A declined power-up offer is not paid by the More Shots video.
+        Run("press BounceVideo", "press VideoAdDeclinePlay");
         Taps(10);
         Assert.True(Shows("text GameOverText"));
         Run("press MoreShots", "press VideoAdPlay");
         Assert.Equal("4 / 10", Shots);
         Assert.False(Shows("GameOverText"));
+        Assert.Equal(0, Pref("Upgrade_0"));
         ClearInOne();
         Assert.True(Shows("image Star1: StarEmpty"));
         Assert.True(Shows("text Reward: \"+0 CREDITS\""));
@@ -191,10 +194,11 @@ public class LevelTests : GameTest
         Start();
         Play("01");
         ClearInOne();
+        Run("press DoubleCredits", "press VideoAdDeclinePlay");
+        Assert.Equal(15, Pref("Money"));
         Run("press DoubleCredits", "press VideoAdPlay");
         Assert.Equal(30, Pref("Money"));
-        Run("press DoubleCredits", "press VideoAdDeclinePlay");
-        Assert.Equal(30, Pref("Money"));
+        Assert.False(Shows("button DoubleCredits"));
         Run("press MainMenu", "wait 0.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }

@@ -204,7 +204,7 @@ public class MenuTests : GameTest
         Run("key Escape", "wait 0.1");
         PlayLevel("03");
         Assert.True(Printed("AdMob: showing interstitial") || Printed("Unity Ads: showing video"));
-        Assert.False(Active("Loading_Screen"));
+        Assert.False(Active("Loading_Screen") || Active("StartLevel"));
 
         PlayerPrefs.SetInt(MiniGolfConstants.HAS_REMOVED_ADS, 1);
         Engine.output.Clear();
@@ -312,27 +312,32 @@ public class MenuTests : GameTest
     {
         Start();
         Run("click Store", "wait 0.1", "press Right", "press Right");
+        // A declined unlock is not paid by the next, different video.
+        StoreManager.Instance.InitiateUnlock(Selector.instance.currentSelection);
+        Run("press VideoAdDeclinePlay", "press FreeCredit", "press VideoAdPlay");
+        Assert.Equal(200, PlayerPrefs.GetInt("Money"));
+        Assert.Equal("200", Text("Money"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SelectionObject2"));
+
         StoreManager.Instance.InitiateUnlock(Selector.instance.currentSelection);
         Assert.Equal("Unlock this golf ball by watching an ad?", Text("AdText"));
         Run("press VideoAdPlay");
         Assert.Equal(1, PlayerPrefs.GetInt("SelectionObject2"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Money"));
-
-        Run("press FreeCredit", "press VideoAdPlay");
         Assert.Equal(200, PlayerPrefs.GetInt("Money"));
-        Assert.Equal("200", Text("Money"));
+        Assert.True(Active("SelectBall") && !Active("BuyBall"));
     }
 
     [Fact]
     public void PowerUpsCostCreditsOnlyWhenAffordable()
     {
-        PlayerPrefs.SetInt("Money", 200);
+        // The daily bonus's 50 makes 150, enough for a bounce at once.
+        PlayerPrefs.SetInt("Money", 100);
         Start();
-        Run("click Store", "wait 0.1", "press btnPowerups", "press BuyExtraShot");
+        Run("press Claim", "click Store", "wait 0.1", "press btnPowerups", "press BuyExtraShot");
         Assert.Equal(0, PlayerPrefs.GetInt("Upgrade_1"));
         Run("press BuyBounce");
         Assert.Equal(1, PlayerPrefs.GetInt("Upgrade_0"));
-        Assert.Equal(50, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Money"));
         Assert.Equal("1", Text("BuyBounceCount"));
         Assert.False(Find<Button>("BuyBounce").interactable);
     }
