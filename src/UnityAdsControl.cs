@@ -175,7 +175,6 @@ public class UnityAdsControl : MonoBehaviour
                         DailyBonusManager.Instance.onDoubleBonusVideoComplete();
                     }
                 } else if (pendingAction.Equals("double_credits")) {
-                    pendingAction = "none";
                     // Pays the credits of that clear once more: 5 a star of the stars just saved.
                     string starKey = PlayerPrefs.GetInt("GAME_MODE", 0) == 0 ? "LevelStars" : "LevelStars2_";
                     PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) + PlayerPrefs.GetInt(starKey + Application.loadedLevel, 0) * 5);

@@ -99,12 +99,12 @@ namespace UnityEngine
             Engine.FindAll(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         /// <summary>The vertical view angle in degrees; the view fills the screen.</summary>
-        public float fieldOfView = 60f;
+        const float FieldOfView = 60f;
 
         /// <summary>A perspective ray from the camera through a screen point (origin bottom left).</summary>
         public Ray ScreenPointToRay(Vector3 p)
         {
-            float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tan = (float)Math.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
             Vector3 d = new Vector3((2 * p.x / Screen.width - 1) * tan * Screen.width / Screen.height, (2 * p.y / Screen.height - 1) * tan, 1);
             return new Ray(transform.position, transform.rotation * d);
         }
