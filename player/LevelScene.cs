@@ -230,7 +230,7 @@ public static class LevelScene
     }
 
     /// <summary>Props: spinning windmill and propeller, campfire, water, and the see-through ones:
-    /// an arch and a sign between the play camera and the tee, a rock and a dino beside the course.</summary>
+    /// an arch and a sign between the play camera and the tee, a rock over the fairway, a dino beside it.</summary>
     static void BuildProps(int level, int side)
     {
         RotationHelper wheel = Build.Mesh("Windmill", null, "Windmill", Color.white, -3 * side, 1.5f, 8).AddComponent<RotationHelper>();
@@ -254,9 +254,9 @@ public static class LevelScene
         arch.AddComponent<TransparentObject>();
         GameObject sign = Build.Mesh("Sign", null, "Sign", Color.white, 0, 1.6f, -4);
         Build.Box(sign, new Vector3(1, 0.6f, 0.2f), Vector3.zero);
-        // The rock's pivot is at its tee-side edge, so its own ray meets it once the ball is past z 4.6.
-        GameObject rock = Build.Mesh("Rock", null, "Rock", Grey, 2.5f * side, 0.3f, 4);
-        Build.Box(rock, new Vector3(0.8f, 0.6f, 0.8f), new Vector3(0, 0, 0.5f));
+        // The rock overhangs the fairway: the play camera looks through it while the ball is past it.
+        GameObject rock = Build.Mesh("Rock", null, "Rock", Grey, 0, 1.6f, 3);
+        Build.Box(rock, new Vector3(3, 0.4f, 0.6f), Vector3.zero);
         rock.AddComponent<MeshTransparentScript>();
         GameObject dino = Build.Obj("Dino", null, -2.5f * side, 0.5f, 5);
         dino.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Legacy Shaders/Diffuse")) { name = "Dino" };

@@ -34,6 +34,7 @@ public class Ad : MonoBehaviour
   {
     LM.Black_Screen.SetActive(false);
     LM.Loading_Screen.SetActive(false);
+    interstitial.Destroy();
     interstitial = null;
     RequestInterstitial();
   }
@@ -124,6 +125,8 @@ public class Ad : MonoBehaviour
     {
       LM.Black_Screen.SetActive(false);
       LM.Loading_Screen.SetActive(false);
+      if (interstitial != null)
+        interstitial.Destroy();
       interstitial = null;
       RequestInterstitial();
       HideBlackScreen();

@@ -120,10 +120,10 @@ public class CrossPromoOldGUI : MonoBehaviour {
 
 		if(gameList.Count > 0) 
 		{
-			double random = System.Math.Floor(Random.Range(1f, gameList.Count));
+			int random = Random.Range(0, gameList.Count);
 			foreach (PromoModel model in gameList) 
 			{
-				if(random == model.id)
+				if(model == gameList[random])
 				{
 					promoText = model.promoText;
 					thumbURL = model.thumb;
@@ -141,8 +141,12 @@ public class CrossPromoOldGUI : MonoBehaviour {
 		WWW www = new WWW(thumbURL);
 		yield return www;
 
-		image = www.texture;
-		loaded = true;
+		if (www.error == null)
+		{
+			image = www.texture;
+			loaded = true;
+		}
+		www.Dispose();
 	}
 	
 	void OnGUI(){

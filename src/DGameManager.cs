@@ -33,8 +33,6 @@ public class DGameManager : MonoBehaviour {
     void Start() {
         util = Utility.instance;
 
-        m_audio = GetComponent<AudioSource>();
-
         car = GameObject.FindGameObjectWithTag("car").transform;
 
         maxCoins = GameObject.FindGameObjectsWithTag("Coin").Length;
@@ -42,6 +40,7 @@ public class DGameManager : MonoBehaviour {
 
         gameObject.AddComponent<MenuIngame>();
         gameObject.AddComponent<AudioSource>();
+        m_audio = GetComponent<AudioSource>();
 
         coinPickupSound = Resources.Load("CoinPickUp", typeof(AudioClip)) as AudioClip;
         crossPromo = Resources.Load("CrossPromo", typeof(GameObject)) as GameObject;

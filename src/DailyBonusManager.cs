@@ -82,7 +82,8 @@ public class DailyBonusManager : MonoBehaviour
         if (canClaimToday())
         {
             System.DateTime todaysDate = System.DateTime.Today;
-            PlayerPrefs.SetString(LAST_BONUS_CLAIMED_DATE_KEY, todaysDate.ToString(DATE_FORMAT));
+            lastBonusDateClaimed = todaysDate.ToString(DATE_FORMAT);
+            PlayerPrefs.SetString(LAST_BONUS_CLAIMED_DATE_KEY, lastBonusDateClaimed);
 
             int currentPoints = PlayerPrefs.GetInt("Money", 0);
             // completedDayCount must stay below dailyBonusPoints.Length.
@@ -143,10 +144,10 @@ public class DailyBonusManager : MonoBehaviour
                 // Compares whole dates, so any later day qualifies, not only the next one.
                 DateTime currentDate = new DateTime(currentDay[2], currentDay[0], currentDay[1]);
                 DateTime lastClaimedDate = new DateTime(lastClaimedDay[2], lastClaimedDay[0], lastClaimedDay[1]);
-                // A claim is also refused once progress reaches the last entry of
+                // A claim is also refused once progress runs past the last entry of
                 // goDailyBonusList.
                 if (currentDate > lastClaimedDate &&
-                completedDayCount < goDailyBonusList.Length - 1)
+                completedDayCount < goDailyBonusList.Length)
                 {
                     canClaim = true;
                 }

@@ -127,10 +127,10 @@ public class GameManager : MonoBehaviour
 				PlayServices.I.UnlockAchievement("ACHIEVEMENT_FIFTIETH_LEVEL_ID");
 		}
 
-		// Normal and challenge modes keep separate star records.
+		// Normal and challenge modes keep separate star records, each the best of the level's clears.
 		string starSaveString = gameMode == 0 ? "LevelStars" : "LevelStars2_";
 		
-		PlayerPrefs.SetInt(starSaveString+Application.loadedLevel, pts);
+		PlayerPrefs.SetInt(starSaveString+Application.loadedLevel, Mathf.Max(pts, PlayerPrefs.GetInt(starSaveString+Application.loadedLevel, 0)));
 
 		Ball.I.StartReplay();
 	}

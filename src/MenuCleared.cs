@@ -30,6 +30,9 @@ public class MenuCleared : Menu
     public Image[] stars;
 
     public Text reward;
+    /// <summary>The credits of the last clear shown, which a double-credits video pays once more.</summary>
+    [HideInInspector]
+    public int earnedCredits;
 
 
     public GameObject btnNext;
@@ -85,6 +88,7 @@ public class MenuCleared : Menu
         }
 
         // Shows the reward for this clear even when it did not beat the stored best.
+        earnedCredits = s * 5;
         reward.text = "+" + (s * 5) + " CREDITS";
 
     }

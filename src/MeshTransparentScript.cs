@@ -41,23 +41,23 @@ public class MeshTransparentScript : MonoBehaviour
             }
             else if (ball != null)
             {
-                // Aimed 0.75 above the ball's centre, but the ray length is the plain distance to
-                // the ball.
-                var offsetvec = ball.transform.position + ballOffset - transform.position;
-                RaycastHit[] hits = Physics.RaycastAll(transform.position, offsetvec, Vector3.Distance(transform.position, ball.transform.position));
-                // With no hits the shader keeps its last setting. Otherwise the last hit in the
-                // array decides.
+                // From the camera, aimed 0.75 above the ball's centre, but the ray length is the
+                // plain distance to the ball.
+                var offsetvec = ball.transform.position + ballOffset - cameraPosition;
+                RaycastHit[] hits = Physics.RaycastAll(cameraPosition, offsetvec, Vector3.Distance(cameraPosition, ball.transform.position));
+                // See-through while this mesh is among the hits, in any order; opaque otherwise.
+                bool blocking = false;
                 for (var i = 0; i < hits.Length; i++)
                 {
                     if (hits[i].transform.gameObject.Equals(gameObject))
                     {
-                        SetToTransparent();
-                    }
-                    else
-                    {
-                        SetToOriginal();
+                        blocking = true;
                     }
                 }
+                if (blocking)
+                    SetToTransparent();
+                else
+                    SetToOriginal();
             }
         }
     }

@@ -34,7 +34,7 @@ public class Shoot : MonoBehaviour
 			return;
 		// Game mode 1 sends Click every frame regardless of taps; otherwise one Click per tap,
 		// latched until tapCount drops back to 0.
-		if ((inputControl != null && js.tapCount > 0 && !clicked) || gameMode == 1) {
+		if (inputControl != null && js.tapCount > 0 && !clicked) {
 			inputControl.SendMessage ("Click");
 			clicked = true;
 		}

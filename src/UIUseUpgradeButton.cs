@@ -11,9 +11,6 @@ public class UIUseUpgradeButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The PlayerPrefs key comes from the enum's integer, e.g. "Upgrade_2"; reordering the enum
-		// changes which saved count is read.
-		pp = "Upgrade_"+(int)upgrade;
 		amountU.text = ""+PlayerPrefs.GetInt(pp, 0);
 		btn = GetComponent<Button>();
 
@@ -24,6 +21,9 @@ public class UIUseUpgradeButton : MonoBehaviour {
 	}
 
 	void OnEnable() {
+		// Set here, as OnEnable runs before Start. The PlayerPrefs key comes from the enum's
+		// integer, e.g. "Upgrade_2"; reordering the enum changes which saved count is read.
+		pp = "Upgrade_"+(int)upgrade;
 		// Re-read on every enable, since counts can change while the button is hidden.
 		amountU.text = ""+PlayerPrefs.GetInt(pp, 0);
 	}
@@ -49,7 +49,9 @@ public class UIUseUpgradeButton : MonoBehaviour {
 	}
 
 	public void Buy(int p) {
-		// The count is raised before the store is told; at 99 a purchase leaves it unchanged.
+		// The count is raised before the store is told; at 99 a purchase is refused.
+		if (PlayerPrefs.GetInt(pp, 0) >= 99)
+			return;
 		PlayerPrefs.SetInt(pp, Mathf.Clamp(PlayerPrefs.GetInt(pp, 0) + 1, 0, 99));
 		amountU.text = ""+PlayerPrefs.GetInt(pp, 0);
         UIStore.I.BuyPowerup(p, pp);

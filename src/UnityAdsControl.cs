@@ -150,8 +150,8 @@ public class UnityAdsControl : MonoBehaviour
 
     public void showDoubleRewardVideo() {
         if (Advertisement.isInitialized && Advertisement.IsReady(zoneId)) {
-            // Set only when the ad actually shows. It is cleared only on Finished, so after a skip
-            // or failure the next finished rewarded ad still goes to the daily bonus.
+            // Set only when the ad actually shows. It is cleared when the ad ends, whatever its
+            // result, so a later rewarded ad does not go to the daily bonus.
             pendingAction = "double_reward_video";
             Advertisement.Show(zoneId, optionsRewarded);
         }
@@ -175,9 +175,8 @@ public class UnityAdsControl : MonoBehaviour
                         DailyBonusManager.Instance.onDoubleBonusVideoComplete();
                     }
                 } else if (pendingAction.Equals("double_credits")) {
-                    // Pays the credits of that clear once more: 5 a star of the stars just saved.
-                    string starKey = PlayerPrefs.GetInt("GAME_MODE", 0) == 0 ? "LevelStars" : "LevelStars2_";
-                    PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) + PlayerPrefs.GetInt(starKey + Application.loadedLevel, 0) * 5);
+                    // Pays the credits of that clear once more.
+                    PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) + MenuCleared.I.earnedCredits);
                     UIIngame.I.btnDoubleCredits.SetActive(false);
                 } else if (StoreManager.Instance != null && StoreManager.Instance.pendingUnlockIndex > 0) {
                     StoreManager.Instance.OnSuccessVideoPlayback();
@@ -204,7 +203,7 @@ public class UnityAdsControl : MonoBehaviour
     /// </summary>
     void EndOffer()
     {
-        if (pendingAction.Equals("double_credits")) pendingAction = "none";
+        pendingAction = "none";
         if (StoreManager.Instance != null) StoreManager.Instance.pendingUnlockIndex = -1;
         if (UIUpgrades.I != null) UIUpgrades.I.tmpUnlockU = null;
     }

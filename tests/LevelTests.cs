@@ -124,7 +124,7 @@ public class LevelTests : GameTest
         Start();
         Play("01");
         ClearInOne();
-        // 3 shots of par 4 give 2 stars (+10), 4 shots 1 star (+5); the best stays 1 shot.
+        // 3 shots of par 4 give 2 stars (+10), 4 shots 1 star (+5); the best stays 1 shot, 3 stars.
         for (int stars = 2; stars >= 1; stars--)
         {
             Run("press Restart", "wait 1.5", "press StartLevel", "press Skip");
@@ -132,7 +132,7 @@ public class LevelTests : GameTest
             ClearInOne();
             Assert.Contains($"Star{stars}: Star\n  image Star{stars + 1}: StarEmpty", Screen);
             Assert.Equal(stars == 2 ? 25 : 30, Pref("Money"));
-            Assert.Equal((1, stars), (Pref("LevelShots1"), Pref("LevelStars1")));
+            Assert.Equal((1, 3), (Pref("LevelShots1"), Pref("LevelStars1")));
         }
         Assert.Equal(15, Pref("challenge_mode_score_1"));
     }
@@ -191,13 +191,16 @@ public class LevelTests : GameTest
     [Fact]
     public void DoubleCreditsVideoPaysTheClearOnceMore()
     {
+        // This clear's 2 stars are paid again, not the level's best 3.
+        PlayerPrefs.SetInt("LevelStars1", 3);
         Start();
         Play("01");
+        Taps(2);
         ClearInOne();
         Run("press DoubleCredits", "press VideoAdDeclinePlay");
-        Assert.Equal(15, Pref("Money"));
+        Assert.Equal(10, Pref("Money"));
         Run("press DoubleCredits", "press VideoAdPlay");
-        Assert.Equal(30, Pref("Money"));
+        Assert.Equal(20, Pref("Money"));
         Assert.False(Shows("button DoubleCredits"));
         Run("press MainMenu", "wait 0.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -115,6 +115,8 @@ public class MenuTests : GameTest
         Run("press Claim");
         Assert.Equal(50, PlayerPrefs.GetInt("Money"));
         Assert.False(Active("pnlDailyBonus"));
+        Find<DailyBonusManager>("DailyBonus").onClaimTodayBonus(false);
+        Assert.Equal(50, PlayerPrefs.GetInt("Money"));
 
         Start();
         Assert.False(Active("pnlDailyBonus"));
@@ -128,6 +130,27 @@ public class MenuTests : GameTest
         Assert.Equal(250, PlayerPrefs.GetInt("Money"));
         Assert.False(Active("pnlDailyBonus"));
         Assert.Equal("you  got  200 points!", Text("PointsLabel"));
+
+        // A skipped double video pays nothing, and the next video is the store's free credits.
+        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+        Start();
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Skipped;
+        Run("press DoubleBonus", "press WatchVideo");
+        Assert.Equal(250, PlayerPrefs.GetInt("Money"));
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+        Run("press Claim", "click Store", "wait 0.1", "press FreeCredit", "press VideoAdPlay");
+        Assert.Equal(600, PlayerPrefs.GetInt("Money"));
+    }
+
+    [Fact]
+    public void TheLastBonusDayPaysAndStartsOver()
+    {
+        PlayerPrefs.SetInt("_key_daily_progress_bonus", 6);
+        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+        Start();
+        Run("press Claim");
+        Assert.Equal(500, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(0, PlayerPrefs.GetInt("_key_daily_progress_bonus"));
     }
 
     [Fact]

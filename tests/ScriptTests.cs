@@ -90,6 +90,22 @@ public class ScriptTests : GameTest
         Wait(1);
         Assert.Null(wall.GetComponent<TransparentAuto>());
         Assert.Equal(1f, wall.GetComponent<MeshRenderer>().material.color.a);
+
+        // A mesh on the camera's line to the ball is see-through while the ray meets it, whatever
+        // the ray meets beside it, and opaque again once it leaves the line.
+        cam.GetComponent<TransparentObstacle>().enabled = false;
+        cam.AddComponent<CameraManager>();
+        ball.AddComponent<Ball>();
+        ball.transform.position = new Vector3(0, 0, 10);
+        GameObject rock = Build.Mesh("rock", null, "Rock", Color.red, 0, 0, -5);
+        Build.Box(rock, Vector3.one, Vector3.zero);
+        rock.AddComponent<MeshTransparentScript>();
+        Build.Box(Obj("post", 0, 0, 5), Vector3.one * 2, Vector3.zero);
+        Wait(0.1f);
+        Assert.Equal("Legacy Shaders/Transparent/Diffuse", rock.GetComponent<MeshRenderer>().material.shader.name);
+        ball.transform.position = new Vector3(20, 0, 10);
+        Wait(0.1f);
+        Assert.Equal("Legacy Shaders/Diffuse", rock.GetComponent<MeshRenderer>().material.shader.name);
     }
 
     [Fact]
@@ -148,7 +164,6 @@ public class ScriptTests : GameTest
         Obj("car").tag = "car";
         for (int i = 0; i < coins; i++) Obj("coin" + i).tag = "Coin";
         GameObject g = Obj("GameManager");
-        g.AddComponent<AudioSource>();
         DGameManager game = g.AddComponent<DGameManager>();
         game.time = time;
         Wait(0.1f);

@@ -1,7 +1,7 @@
 // Stand-in for the AdMob SDK (an ad service, GoogleMobileAds): only the types that src/GoogleMobileAds
 // lacks. InterstitialAd loads at once (OnAdLoaded), IsLoaded, Show raises OnAdOpening then
-// OnAdClosed; AdRequest.Builder keeps its extras. IMobileAdsClient and CustomNativeTemplateAd are
-// the types the first commit names.
+// OnAdClosed, Destroy releases it; AdRequest.Builder keeps its extras. IMobileAdsClient and
+// CustomNativeTemplateAd are the types the first commit names.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,6 +55,12 @@ namespace GoogleMobileAds.Api
             Engine.Print("AdMob: showing interstitial " + adUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = OnAdOpening = OnAdClosed = null;
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity Ads (an ad service, UnityEngine.Advertisements) and the NavMeshAgent of
 // UnityEngine.AI (a Behaviour with its speed). Ads: supported; Initialize marks it
 // initialized; a zone is ready once it is initialized; Show prints the zone and reports
-// ShowResult.Finished to the callback.
+// ShowResult.Finished to the callback, or the result that a test sets (a skipped video).
 using System;
 
 namespace UnityEngine.Advertisements
@@ -22,9 +22,10 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId, ShowOptions options)
         {
             Engine.Print("Unity Ads: showing " + zoneId);
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(result);
         }
-        internal static void Reset() => isInitialized = false;
+        public static ShowResult result = ShowResult.Finished;
+        internal static void Reset() { isInitialized = false; result = ShowResult.Finished; }
     }
 }
 
