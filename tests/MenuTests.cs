@@ -106,6 +106,8 @@ public class MenuTests : GameTest
     }
 
     const string DateKey = "_key_last_bonus_claimed_date";
+    static void ClaimedYesterday() =>
+        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
 
     [Fact]
     public void DailyBonusPaysOnceADayAndMovesToTheNextDay()
@@ -123,7 +125,7 @@ public class MenuTests : GameTest
         Find<DailyBonusManager>("DailyBonus").onClaimTodayBonus(false);
         Assert.Equal(50, PlayerPrefs.GetInt("Money"));
 
-        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+        ClaimedYesterday();
         Start();
         Assert.True(Active("Day2"));
         Run("press DoubleBonus", "press WatchVideo");
@@ -132,7 +134,7 @@ public class MenuTests : GameTest
         Assert.Equal("you  got  200 points!", Text("PointsLabel"));
 
         // A skipped double video pays nothing, and the next video is the store's free credits.
-        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+        ClaimedYesterday();
         Start();
         UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Skipped;
         Run("press DoubleBonus", "press WatchVideo");
@@ -146,7 +148,7 @@ public class MenuTests : GameTest
     public void TheLastBonusDayPaysAndStartsOver()
     {
         PlayerPrefs.SetInt("_key_daily_progress_bonus", 6);
-        PlayerPrefs.SetString(DateKey, DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+        ClaimedYesterday();
         Start();
         Run("press Claim");
         Assert.Equal(500, PlayerPrefs.GetInt("Money"));
