@@ -21,25 +21,25 @@ public class LeftRightTrack : MonoBehaviour
     {
         var targetPos = transform.position;
         // These defaults are the x case; the switch sets the chosen axis.
-        float oParamOneValue = transform.position.x - 2f;
-        float oParamTwoValue = transform.position.x + 2f;
+        float lowEnd = transform.position.x - 2f;
+        float highEnd = transform.position.x + 2f;
 
         switch (moveDir)
         {
             case MoveDir.x:
-                oParamOneValue = transform.position.x - 2f;
-                oParamTwoValue = transform.position.x + 2f;
-                targetPos.x = oParamOneValue;
+                lowEnd = transform.position.x - 2f;
+                highEnd = transform.position.x + 2f;
+                targetPos.x = lowEnd;
                 break;
             case MoveDir.y:
-                oParamOneValue = transform.position.y - 2f;
-                oParamTwoValue = transform.position.y + 2f;
-                targetPos.y = oParamOneValue;
+                lowEnd = transform.position.y - 2f;
+                highEnd = transform.position.y + 2f;
+                targetPos.y = lowEnd;
                 break;
             case MoveDir.z:
-                oParamOneValue = transform.position.z - 2f;
-                oParamTwoValue = transform.position.z + 2f;
-                targetPos.z = oParamOneValue;
+                lowEnd = transform.position.z - 2f;
+                highEnd = transform.position.z + 2f;
+                targetPos.z = lowEnd;
                 break;
         }
         // Starts at the low end so the yoyo covers 4 units. For example, x = 10 swings between 8
@@ -51,13 +51,13 @@ public class LeftRightTrack : MonoBehaviour
             case MoveDir.x:
                 // speed is seconds per one-way pass, not units per second, so a larger value means
                 // slower.
-                transform.DOMoveX(oParamTwoValue, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+                transform.DOMoveX(highEnd, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 break;
             case MoveDir.y:
-                transform.DOMoveY(oParamTwoValue, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+                transform.DOMoveY(highEnd, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 break;
             case MoveDir.z:
-                transform.DOMoveZ(oParamTwoValue, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+                transform.DOMoveZ(highEnd, speed).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 break;
         }
 

@@ -89,11 +89,11 @@ public class UnityAdsControl : MonoBehaviour
 
     void OnLevelWasLoaded() {
         // Closes the dialog after every scene load, and its offer with it.
-        HideVideoAdDIalog();
+        HideVideoAdDialog();
         EndOffer();
     }
 
-    public void HideVideoAdDIalog()
+    public void HideVideoAdDialog()
     {
         if (UIControl.activeSelf)
         {

@@ -8,13 +8,13 @@ public class UpDownTrack : MonoBehaviour
     void Start()
     {
         var targetPos = transform.position;
-        float oParamOneValue = transform.position.y - 1f;
-        float oParamTwoValue = transform.position.y + 1f;
+        float lowEnd = transform.position.y - 1f;
+        float highEnd = transform.position.y + 1f;
         // Starts 1 below its placement so it bobs over 2 units, taking speed seconds each way.
-        targetPos.y = oParamOneValue;
+        targetPos.y = lowEnd;
         transform.position = targetPos;
 
-        transform.DOMoveY(oParamTwoValue, speed).SetLoops(-1, LoopType.Yoyo);
+        transform.DOMoveY(highEnd, speed).SetLoops(-1, LoopType.Yoyo);
         
     }
 }
