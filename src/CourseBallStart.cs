@@ -16,8 +16,8 @@ public class CourseBallStart : MonoBehaviour {
 	public GameObject camControl;
 	
 	public void StartGame () {
-		ball = (GameObject)Instantiate(ball, transform.position, transform.rotation);
-		camControl = (GameObject)Instantiate(camControl, transform.position, transform.rotation);
+		ball = Instantiate(ball, transform.position, transform.rotation);
+		camControl = Instantiate(camControl, transform.position, transform.rotation);
 			
 	}
 }

@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
 		// Shots used as a fraction of par. With par 10: 7 shots gives 0.7 (3 stars), 9 gives 0.9
 		// (2), 11 gives 1.1 (1), 12 gives 0. Float division by a zero par gives infinity or NaN,
 		// which fails every test below and gives 0 stars.
-		float f = (float)usedShots/(float)maxShots;
+		float f = (float)usedShots/maxShots;
 		int pts = 0;
 
 		Debug.Log("Point percentage: " + f);

@@ -21,7 +21,7 @@ public class Joystick : MonoBehaviour {
 		Vector2 v2 = area.anchorMax;
 		// Makes the area square in pixels: its height fraction equals its pixel width over the
 		// screen height, e.g. width 300 on a 1080-high screen adds 0.278.
-		v2.y = area.anchorMin.y + (areaSize / (float)Screen.height);
+		v2.y = area.anchorMin.y + (areaSize / Screen.height);
 		area.anchorMax = v2;
 		area.anchoredPosition = Vector3.zero;
 		areaRect.height = areaRect.width = areaSize;

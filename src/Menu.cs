@@ -43,7 +43,7 @@ public abstract class Menu : MonoBehaviour
 		if (first == null)
 		{
 			musicP = Resources.Load("Music", typeof(GameObject)) as GameObject;
-			first = (GameObject)Instantiate(musicP, Vector3.zero, Quaternion.identity);
+			first = Instantiate(musicP, Vector3.zero, Quaternion.identity);
 			DontDestroyOnLoad(first);
 		}
 

@@ -235,9 +235,9 @@ public class MenuLevelSelection : Menu
         {
             // Page count is rounded up, e.g. 25 levels at 10 per page gives 3 pages, so the last
             // index is 2.
-            iL = Mathf.CeilToInt ((float)MiniGolfConstants.TOTAL_LEVELS / (float)levelsPerPage) - 1;
+            iL = Mathf.CeilToInt ((float)MiniGolfConstants.TOTAL_LEVELS / levelsPerPage) - 1;
         }
-        else if (iL >= Mathf.CeilToInt((float)MiniGolfConstants.TOTAL_LEVELS / (float)levelsPerPage))
+        else if (iL >= Mathf.CeilToInt((float)MiniGolfConstants.TOTAL_LEVELS / levelsPerPage))
         {
             iL = 0;
         }

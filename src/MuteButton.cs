@@ -19,7 +19,7 @@ public class MuteButton : Menu{
 		buttonMute = Resources.Load ("Sound", typeof(Texture2D)) as Texture2D;
 		buttonUnmute = Resources.Load ("NoSound", typeof(Texture2D)) as Texture2D;
 		tex = buttonMute;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	void Update(){

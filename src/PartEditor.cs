@@ -83,7 +83,7 @@ public class PartEditor : MonoBehaviour
 
 	void AddPart(int prefab, Vector3 p, Quaternion r, Vector3 s)
 	{
-		GameObject g = (GameObject)Instantiate(LevelObjects.I.prefabs[prefab], p, r);
+		GameObject g = Instantiate(LevelObjects.I.prefabs[prefab], p, r);
 		g.transform.localScale = s;
 		parts.Add(g);
 		partPrefabs.Add(prefab);
@@ -129,7 +129,7 @@ public class PartEditor : MonoBehaviour
 	public void ReplaceSelectedWith(GameObject prefab)
 	{
 		GameObject old = parts[selected];
-		GameObject g = (GameObject)Instantiate(prefab, old.transform.position, old.transform.rotation);
+		GameObject g = Instantiate(prefab, old.transform.position, old.transform.rotation);
 		g.transform.localScale = old.transform.localScale;
 		Destroy(old);
 		parts[selected] = g;

@@ -53,8 +53,8 @@ public class PlayEditModeSwitcher : MonoBehaviour
 		if (play)
 		{
 			Transform start = CourseBallStart.I.transform;
-			ball = (GameObject)Instantiate(CourseBallStart.I.ball, start.position, start.rotation);
-			cam = (GameObject)Instantiate(CourseBallStart.I.camControl, start.position, start.rotation);
+			ball = Instantiate(CourseBallStart.I.ball, start.position, start.rotation);
+			cam = Instantiate(CourseBallStart.I.camControl, start.position, start.rotation);
 			SetHitPower(power.value);
 			transform.Find("Play_Shoot").GetComponent<Shoot>().Setup();
 			FindObjectOfType<ShotControl>().ResetShots();

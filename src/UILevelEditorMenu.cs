@@ -25,7 +25,7 @@ public class UILevelEditorMenu : MonoBehaviour {
 	void Start () {
 		Serialization.I.ProcessFiles();
 		for(int i = 0; i < Serialization.I.saveFiles.Length; i++){
-			UISelectLevel ut = ((GameObject)Instantiate(selectLevelPrefab)).GetComponent<UISelectLevel>();
+			UISelectLevel ut = Instantiate(selectLevelPrefab).GetComponent<UISelectLevel>();
 			ut.transform.SetParent(selectLevelPrefab.transform.parent);
 			ut.GetComponent<RectTransform>().localScale = Vector3.one;
 			ut.index = i;
@@ -109,9 +109,9 @@ public class UILevelEditorMenu : MonoBehaviour {
 			for(int i = 1; i < sL.objects.Count; i++){
 				string[] xsplit = sL.objects[i].Split(',');
 
-				GameObject g = ((GameObject)(Instantiate(LevelObjects.I.prefabs[int.Parse(xsplit[0])], new Vector3(float.Parse(xsplit[1]), 
+				GameObject g = Instantiate(LevelObjects.I.prefabs[int.Parse(xsplit[0])], new Vector3(float.Parse(xsplit[1]), 
 					float.Parse(xsplit[2]), float.Parse(xsplit[3])), 
-					Quaternion.Euler(float.Parse(xsplit[4]), float.Parse(xsplit[5]), float.Parse(xsplit[6])))));
+					Quaternion.Euler(float.Parse(xsplit[4]), float.Parse(xsplit[5]), float.Parse(xsplit[6])));
 
 				g.transform.localScale = new Vector3(float.Parse(xsplit[7]), 
 					float.Parse(xsplit[8]), float.Parse(xsplit[9]));

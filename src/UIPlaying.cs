@@ -57,8 +57,8 @@ public class UIPlaying : MonoBehaviour {
 	}
 
     public void OnPowerChanged() {
-        // The bool cast uses Unity's null check, so a destroyed slider counts as missing.
-        if ((bool)powerSlider) {
+        // The bool conversion uses Unity's null check, so a destroyed slider counts as missing.
+        if (powerSlider) {
             inputControl.SendMessage("SetHitPower", powerSlider.value);
         }
     }
