@@ -33,8 +33,7 @@ public class GDPRControl : MonoBehaviour
     void Start()
     {
         // A missing key reads as 0, so any value other than 1 shows the consent screen.
-        int isDGPRDone = PlayerPrefs.GetInt(GDPR_KEY, 0);
-        if (isDGPRDone == 1)
+        if (PlayerPrefs.GetInt(GDPR_KEY, 0) == 1)
         {
             uiGDPR.SetActive(false);
 

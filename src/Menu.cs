@@ -63,9 +63,7 @@ public abstract class Menu : MonoBehaviour
 			gameLink = "market://details?id=com.ZalneTor.buggystunts";
 			break;
 		}
-		string sI = i + string.Empty;
-
-		gameIcon = Resources.Load(sI, typeof(Texture2D)) as Texture2D;
+		gameIcon = Resources.Load(i + string.Empty, typeof(Texture2D)) as Texture2D;
 		
 		// A fraction of screen width. On a 1920 px wide screen this gives 43 px.
 		fontSize = 0.0225f;

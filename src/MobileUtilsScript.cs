@@ -20,9 +20,8 @@ public class MobileUtilsScript : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var hasValidatedFrameRateTemp = PlayerPrefs.GetInt(MiniGolfConstants.HAS_VALIDATED_FPS, 0);
         mLightController = GetComponent<LightController>();
-        if (hasValidatedFrameRateTemp == 1)
+        if (PlayerPrefs.GetInt(MiniGolfConstants.HAS_VALIDATED_FPS, 0) == 1)
         {
             hasValidatedFrameRate = true;
         }

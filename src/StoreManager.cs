@@ -24,8 +24,7 @@ public class StoreManager : MonoBehaviour
 	/// </summary>
 	public void InitiateUnlock (int index) {
 		if (index > 0) {
-			int cl = Selector.instance.IsCurrentSelectionLocked () ? 0 : 1;
-			if (cl == 0) {
+			if (Selector.instance.IsCurrentSelectionLocked ()) {
 				pendingUnlockIndex = index;
 				UnityAdsControl.Instance.ShowVideoAdDialog ("Unlock this golf ball by watching an ad?");
 			}
