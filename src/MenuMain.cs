@@ -34,7 +34,7 @@ public class MenuMain : Menu
         credit = Resources.Load("Credit", typeof(Texture2D)) as Texture2D;
         crossPromo = CrossPromoOldGUI.instance;
         crossPromo.hide = false;
-        Camera.main.gameObject.GetComponent<SmoothFollow>().SetTarget(0, 20, 3);
+        Camera.main.gameObject.GetComponent<SmoothFollow>().SetTarget(SmoothFollow.CameraState.Locked, 20, 3);
 
         // Opens straight into the store when requested, swapping this component for MenuSelection.
         if (util.loadStore)

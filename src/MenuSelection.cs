@@ -41,7 +41,7 @@ public class MenuSelection : Menu
         if (Camera.main != null)
         {
             if (Camera.main.gameObject.GetComponent<SmoothFollow>() != null)
-                Camera.main.gameObject.GetComponent<SmoothFollow>().SetTarget(0, 20, 3);
+                Camera.main.gameObject.GetComponent<SmoothFollow>().SetTarget(SmoothFollow.CameraState.Locked, 20, 3);
         }
     }
 

@@ -26,16 +26,15 @@ public class UtilityUI : MonoBehaviour
 
 	public void LoadMainMenu()
 	{
-		// Screen.sleepTimeout -2 is SleepTimeout.SystemSetting, handing screen dimming back to the
-		// device's own setting before leaving the level.
-		Screen.sleepTimeout = -2;
+		// Hands screen dimming back to the device's own setting before leaving the level.
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		base.gameObject.SetActive(false);
 		this.util.LoadLevel("MainMenu");
 	}
 
 	public void LoadStore()
 	{
-		Screen.sleepTimeout = -2;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		base.gameObject.SetActive(false);
 		// The flag is set before loading so the main menu scene can read it and open the store on
 		// arrival.
