@@ -9,37 +9,37 @@ public class UtilityUI : MonoBehaviour
 	{
 		// Start caches the singleton, so these handlers assume Utility.instance already exists
 		// when this object starts.
-		this.util = Utility.instance;
+		util = Utility.instance;
 	}
 
 	public void LoadLevel(string s)
 	{
-		base.gameObject.SetActive(false);
-		this.util.LoadLevel(s);
+		gameObject.SetActive(false);
+		util.LoadLevel(s);
 	}
 
 	public void LoadCurrentLevel()
 	{
-		base.gameObject.SetActive(false);
-		this.util.LoadLevel(Application.loadedLevelName);
+		gameObject.SetActive(false);
+		util.LoadLevel(Application.loadedLevelName);
 	}
 
 	public void LoadMainMenu()
 	{
 		// Hands screen dimming back to the device's own setting before leaving the level.
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
-		base.gameObject.SetActive(false);
-		this.util.LoadLevel("MainMenu");
+		gameObject.SetActive(false);
+		util.LoadLevel("MainMenu");
 	}
 
 	public void LoadStore()
 	{
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		// The flag is set before loading so the main menu scene can read it and open the store on
 		// arrival.
-		this.util.loadStore = true;
-		this.util.LoadLevel("MainMenu");
+		util.loadStore = true;
+		util.LoadLevel("MainMenu");
 	}
 
 	public void MenuEnable(GameObject g)
@@ -54,7 +54,7 @@ public class UtilityUI : MonoBehaviour
 
 	public void LinkMoreGames()
 	{
-		this.util.LogEvent("Button", "MoreGamesClick", string.Empty);
+		util.LogEvent("Button", "MoreGamesClick", string.Empty);
 		Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
 	}
 
