@@ -1,4 +1,4 @@
-// The level editor (jobs 25-27): the course list, editing a course and its test play, through the
+// The level editor: the course list, editing a course and its test play, through the
 // player's commands from the main menu's Level Editor button.
 using System.IO;
 using System.Linq;

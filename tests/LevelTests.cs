@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Playing a level (jobs 15-22) through the player's commands: level 1 has par 4, its fairway runs
+/// Playing a level through the player's commands: level 1 has par 4, its fairway runs
 /// straight from the tee (z -1) to the hole (z 8), so a full-power shot (18) holes the ball, and
 /// its falling platform lies left of the tee.
 /// </summary>

@@ -1,7 +1,7 @@
 // Stand-in for the AdMob SDK (an ad service, GoogleMobileAds): only the types that src/GoogleMobileAds
 // lacks. InterstitialAd loads at once (OnAdLoaded), IsLoaded, Show raises OnAdOpening then
 // OnAdClosed, Destroy releases it; AdRequest.Builder keeps its extras. IMobileAdsClient and
-// CustomNativeTemplateAd are the types the first commit names.
+// CustomNativeTemplateAd are the types the game's scripts name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
